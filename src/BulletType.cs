@@ -1,5 +1,5 @@
 using UnityEngine;
-using static Player;
+using Player;
 
 /// <summary>
 /// The middle mouse button toggles between Bullet and Laser and passes the new type to PlayerShoot.

@@ -42,8 +42,8 @@ public class EnemyAttack : MonoBehaviour
     }
 
     /// <summary>
-    /// While contact continues, the divisor is fixed at 1.5 rather than using stayModifier; with
-    /// the defaults, hits come every 1 second.
+    /// While contact continues, the cooldown is divided by stayModifier; with the defaults, hits
+    /// come every 1 second.
     /// </summary>
     void OnCollisionStay(Collision other)
     {
@@ -57,7 +57,7 @@ public class EnemyAttack : MonoBehaviour
             {
                 stopSound();
             }
-            if (Time.time >= lastAttackTime + attackCooldown/1.5f)
+            if (Time.time >= lastAttackTime + attackCooldown/stayModifier)
             {
                 dealDamage(other.gameObject);
             }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using static Player;
+using Player;
 
 /// <summary>
 /// The chosen key cycles the fire mode Semi, Auto, Burst and back, updating PlayerShoot each time.

@@ -30,6 +30,7 @@ public class GetAllHP : MonoBehaviour
     public void getAllMobs()
     {
         names = new List<string>();
+        sb.Clear();
         Health[] healths = FindObjectsByType<Health>(FindObjectsSortMode.None);
         foreach (Health x in healths)
         {
@@ -37,8 +38,6 @@ public class GetAllHP : MonoBehaviour
             if (!names.Contains(x.name))
             {
                 names.Add(x.name);
-                // The builder is never cleared, so calling this again appends a second copy of the
-                // list.
                 sb.Append($"{x.gameObject.name}\tMax Health:{x.mHealth}\n");
             }
         }

@@ -212,6 +212,7 @@ public class PlayerShoot : MonoBehaviour
     void FireBullet()
     {
         cMagSize--;
+        laserSound.Play();
         // Leaves out the Player layer so the ray cannot stop on the shooter.
         if (Physics.Raycast(camera.position, camera.forward, out RaycastHit hit, range, ~LayerMask.GetMask("Player")))
         {
@@ -235,6 +236,7 @@ public class PlayerShoot : MonoBehaviour
     void SpawnBullet()
     {
         cMagSize--;
+        bulletSound.Play();
         Rigidbody bullet = Instantiate(bulletFab, spawn.position, camera.rotation);
         // Impulse changes velocity by projSpeed divided by mass: 20 units/s for a mass of 1.
         bullet.AddForce(bullet.transform.forward * (projSpeed), ForceMode.Impulse);
