@@ -24,7 +24,7 @@ namespace UnityEngine
     /// <summary>A source still playing at the end of the frame in which it started prints "[sound] clip name".</summary>
     public class AudioSource : Behaviour
     {
-        static readonly List<AudioSource> begun = new List<AudioSource>();
+        internal static readonly List<AudioSource> begun = new List<AudioSource>();
         public AudioClip clip;
         bool playing;
         float end;

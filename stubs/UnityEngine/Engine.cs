@@ -235,6 +235,7 @@ namespace UnityEngine
             doomed.Clear();
             routines.Clear();
             Physics.contacts.Clear();
+            AudioSource.begun.Clear();
             Input.Clear();
             Time.time = 0;
             Screen.resolutions = Screen.standard;
