@@ -35,6 +35,11 @@ public class Health : MonoBehaviour
 
     public void TakeDamage(int damage)
     {
+        // Already dying: a further hit before the destroy plays no second death sound.
+        if (cHealth <= 0)
+        {
+            return;
+        }
         cHealth -= damage;
         if (cHealth <= 0)
         {

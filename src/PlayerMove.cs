@@ -34,8 +34,9 @@ public class PlayerMove : MonoBehaviour
         float x = Input.GetAxisRaw("Horizontal");
         float z = Input.GetAxisRaw("Vertical");
 
-        // Calculate movement direction relative to the camera
-        Vector3 movement = (cameraTransform.right * x) + (cameraTransform.forward * z);
+        // Calculate movement direction relative to the camera, on the ground plane whatever its pitch
+        Vector3 forward = new Vector3(cameraTransform.forward.x, 0f, cameraTransform.forward.z).normalized;
+        Vector3 movement = (cameraTransform.right * x) + (forward * z);
 
         // Normalize movement vector to prevent faster diagonal movement
         movement.Normalize();

@@ -1,15 +1,18 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds a damage value and a type string, read through getDmg and getType.
+/// Holds a damage value and a type string, set on the prefab or through init and read through
+/// getDmg and getType.
 /// </summary>
 public class ProjData : MonoBehaviour
 {
+    [SerializeField]
     private int dmg;
 
+    [SerializeField]
     private string type;
         
-    public ProjData(int dmg, string type)
+    public void init(int dmg, string type)
     {
         this.dmg = dmg;
         this.type = type;

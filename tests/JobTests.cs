@@ -62,6 +62,7 @@ public class JobTests
     public void WalksRelativeToCameraSprintsAndRespawnsAfterFalling()
     {
         Run();
+        Look(0, -600);
         Press(KeyCode.W, 60);
         var walked = PlayerAt.z;
         Assert.InRange(walked, 4, 6);

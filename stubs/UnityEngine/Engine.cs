@@ -140,6 +140,8 @@ namespace UnityEngine
         public HeaderAttribute(string header) { }
     }
 
+    public class SerializeField : Attribute { }
+
     public class Transform : Component, IEnumerable
     {
         internal Transform up;
