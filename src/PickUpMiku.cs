@@ -113,7 +113,7 @@ public class PickUpMiku : MonoBehaviour
     private void ChangeMeshRenderer(bool value)
     {
         SkinnedMeshRenderer[] renderers;
-        renderers = pickUp.GetComponentsInChildren<SkinnedMeshRenderer>(); ;
+        renderers = pickUp.GetComponentsInChildren<SkinnedMeshRenderer>();
         foreach (SkinnedMeshRenderer r in renderers)
         {
             r.enabled = value;
