@@ -102,7 +102,7 @@ public class SpawnXPrefab : MonoBehaviour
     // Iterates over the list, if the object is destroyed remove its reference and contiute iterating, else isnt true therefore not all are killed.
     private bool killedAll()
     {
-        bool v = true;
+        bool allKilled = true;
         for (int i = enemies.Count - 1; i >= 0; i--)
         {
             if (enemies[i].IsDestroyed())
@@ -111,9 +111,9 @@ public class SpawnXPrefab : MonoBehaviour
             }
             else
             {
-                v = false;
+                allKilled = false;
             }
         }
-        return v;
+        return allKilled;
     }
 }
