@@ -227,7 +227,7 @@ public class PlayerShoot : MonoBehaviour
         else
         {
             // A miss draws the beam out to the full range.
-            createLaser(camera.position + camera.transform.forward * range);
+            createLaser(camera.position + camera.forward * range);
         }
 
         lastShotTime = Time.time;
@@ -239,7 +239,7 @@ public class PlayerShoot : MonoBehaviour
         bulletSound.Play();
         Rigidbody bullet = Instantiate(bulletFab, spawn.position, camera.rotation);
         // Impulse changes velocity by projSpeed divided by mass: 20 units/s for a mass of 1.
-        bullet.AddForce(bullet.transform.forward * (projSpeed), ForceMode.Impulse);
+        bullet.AddForce(bullet.transform.forward * projSpeed, ForceMode.Impulse);
         Destroy(bullet.gameObject, 15f);
         lastShotTime = Time.time;
     }
